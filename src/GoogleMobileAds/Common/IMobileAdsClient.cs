@@ -1,0 +1,14 @@
+#if UNITY_EDITOR || UNITY_ANDROID || UNITY_IOS
+namespace GoogleMobileAds.Common
+{
+    using GoogleMobileAds.Api;
+
+    public interface IMobileAdsClient
+    {
+        void Initialize(string appId);
+        void SetApplicationVolume(float volume);
+        void SetApplicationMuted(bool muted);
+        void SetiOSAppPauseOnBackground(bool pause);
+    }
+}
+#endif

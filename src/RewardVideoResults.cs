@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum RewardVideoResults
+{
+	Completed,
+	Skipped,
+	Failed
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which transform property a tween drives.
+/// </summary>
+public enum TweenType
+{
+	position,
+	rotation,
+	scale
+}

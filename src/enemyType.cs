@@ -1,0 +1,7 @@
+public enum enemyType
+{
+	idle,
+	Walker,
+	Runner,
+	Croucher
+}
