@@ -266,7 +266,7 @@ public class GameSceneController : MonoBehaviour
 
     private void Instance_OnRewardedVideoCallBack(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
     {
-        if (_result == RewardVideoResults.Success && _rewardType == RewardType.Cash)
+        if (_result == RewardVideoResults.Completed && _rewardType == RewardType.Cash)
         {
             // The screen shows double the level score, while the stored total gains one more
             // levelScore because the first share was saved on completion.

@@ -72,7 +72,7 @@ public class HealthRewardHandler : MonoBehaviour
 
     private void Instance_OnRewardedVideoCallBack1(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
     {
-        if(_result == RewardVideoResults.Finished && _rewardType== RewardType.Health)
+        if(_result == RewardVideoResults.Completed && _rewardType== RewardType.Health)
         {
             // Health becomes the reward value, which is 100 from WatchAdForHealth.
             player.hitPoints = _valueOfReward;

@@ -1,5 +1,0 @@
-public enum AchievementType
-{
-	EnemyKill,
-	HeadShot
-}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Counts the daily gifts collected in "CurrentGiftCollected" and keeps when the last one was taken.
+/// When the menu starts and a gift is due, opens the bonus panel on the due day.
+/// </summary>
+public class CheckDailyBonuns : MonoBehaviour {
+
+	public GameObject dailyBonusPanel;
+
+	void Start () {
+		// A gift is due when none was ever collected or a day has passed since the last one.
+		if (!PlayerPrefs.HasKey("LastGiftCollectedTime") || DateTime.Now >= new DateTime(long.Parse(PlayerPrefs.GetString("LastGiftCollectedTime"))).AddDays(1)) {
+			dailyBonusPanel.SetActive(true);
+			dailyBonusPanel.GetComponent<DailyBonusUiController>().ActiveRewardImage();
+		}
+	}
+
+	public int CurrentGiftStatus() {
+		return PlayerPrefs.GetInt("CurrentGiftCollected");
+	}
+
+	/// <summary>
+	/// Pays the amount into TotalCash and counts the day; after the seventh gift the count starts again
+	/// at day 1.
+	/// </summary>
+	public void RewardCollected(int amount) {
+		PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + amount);
+		Singleton<GameController>.Instance.MM_Controller.UpdateCash();
+		PlayerPrefs.SetInt("CurrentGiftCollected", (CurrentGiftStatus() + 1) % 7);
+		PlayerPrefs.SetString("LastGiftCollectedTime", DateTime.Now.Ticks.ToString());
+	}
+}
