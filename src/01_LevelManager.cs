@@ -41,12 +41,11 @@ public class LevelManager : MonoBehaviour
         {
             AdsManager.Instance.SetCanvas(canvasObj);
         }
-        // The test values are set and then overwritten by the Constants, so the Constants
-        // selection always wins.
+        // In test mode the test mission and level are played.
         if (istestMood)
         {
-            SelectedLevel = testLevel;
-            selectedMission = TestMission;
+            Constants.SelectedLevel = testLevel;
+            Constants.SelectedMissionMode = TestMission;
         }
 
         SelectedLevel = Constants.SelectedLevel;
@@ -156,7 +155,7 @@ public class LevelManager : MonoBehaviour
 
     public void NextLevel(int LevelNbr)
     {
-        SelectedLevel = LevelNbr;
+        Constants.SelectedLevel = LevelNbr;
         Application.LoadLevel("Gameplay");
     }
 

@@ -21,6 +21,10 @@ public class AchievementsUI : MonoBehaviour
     void Start()
     {
         CreateItem();
+        if (AchievementsManager.Instance)
+        {
+            AchievementsManager.Instance.ShowStartDetail(this);
+        }
     }
 
     /// <summary>
@@ -44,7 +48,7 @@ public class AchievementsUI : MonoBehaviour
 
     public void OnBackButtonClick()
     {
-
+        Singleton<GameController>.Instance.MM_Controller.BackPressed();
     }
 
     public void ShowCollected(int no, int max)

@@ -52,7 +52,7 @@ public class EnemyController : MonoBehaviour
         }
 
 
-        else if (typeOfEnemy.Equals(enemyType.Runner))
+        else if (typeOfEnemy.Equals(enemyType.Croucher))
         {
 
             Anim.SetBool("Walk", true);
@@ -93,12 +93,16 @@ public class EnemyController : MonoBehaviour
         if (Dead)
             return;
         TotalHelath -= value;
-        // Death needs health strictly below zero; a hit that lands exactly on zero leaves the
-        // enemy alive.
-        if (TotalHelath < 0)
+        // Death comes at zero health or below; each death counts a kill on the level, and the last
+        // one completes it.
+        if (TotalHelath <= 0)
         {
             TotalHelath = 0;
             Dead = true;
+            if (++Singleton<GameController>.Instance.levelControl.Killcount == Singleton<GameController>.Instance.levelControl.totalKill)
+            {
+                Singleton<GameController>.Instance.GS_Controller.isLevelComplete = true;
+            }
             if (AudioManager)
             {
                 AudioManager.PlayOneShot(DeadSound);

@@ -386,8 +386,7 @@ public class GameSceneController : MonoBehaviour
                 {
                      AdsManager.Instance.HideOtherBanners();
                     AdsManager.Instance.OnNextButton();
-                    // This concatenates the strings, so mission 2 logs as 21, not 3.
-                    AdsManager.Instance.SetEventLog("NextLevelMissionNo_" + Constants.SelectedMissionMode + 1 + "LevelNo_" +Constants.SelectedLevel + 1);
+                    AdsManager.Instance.SetEventLog("NextLevelMissionNo_" + (Constants.SelectedMissionMode + 1) + "LevelNo_" + (Constants.SelectedLevel + 1));
                 }
                 Application.LoadLevel("MainMenu");
                 // The static flag survives the scene load so the main menu can tell it came from

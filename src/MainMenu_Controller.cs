@@ -45,6 +45,13 @@ public class MainMenu_Controller : MonoBehaviour
 		Singleton<GameController>.Instance.MM_Controller = this;
 
 		UpdateCash();
+		// Coming from a level's Next button, the menu opens on that mission's level selection.
+		if (GameSceneController.nextLevelCheck)
+		{
+			GameSceneController.nextLevelCheck = false;
+			mainMenu.SetActive(false);
+			MissionSelectionPress(Constants.SelectedMissionMode);
+		}
 		// Must come before the Invoke calls below. Invoke uses scaled time, so with a time scale
 		// of 0 GunInt and ShowBanner would never fire.
 		Time.timeScale = 1;
@@ -119,8 +126,8 @@ public class MainMenu_Controller : MonoBehaviour
 		screenName.text = "Daily Bonus";
 		dailyBonus.SetActive(true);
 		// Passes the collected count minus one, e.g. 3 gifts collected passes 2. With nothing
-		// saved this passes -1.
-		dailyBonus.GetComponent<DailyBonusUiController>().ShowButton(PlayerPrefs.GetInt("CurrentGiftCollected")-1);
+		// saved this passes 0, day 1.
+		dailyBonus.GetComponent<DailyBonusUiController>().ShowButton(Mathf.Max(PlayerPrefs.GetInt("CurrentGiftCollected")-1, 0));
 	}
 	/// <summary>
 	/// name is the string wired on the UI button. An unmatched name only plays the click sound.
