@@ -48,6 +48,8 @@ public class MenuTests
         Assert.False(menu.settings.activeSelf);
         Assert.Contains("OpenURL https://play.google.com/store/apps/dev", Game.Act("MainMenu_Controller.ButtonPress YesMoreGames"));
         Assert.False(menu.moreGames.activeSelf);
+        Game.Act("MainMenu_Controller.ButtonPress MoreGames", "MainMenu_Controller.ButtonPress MoreGamesBack");
+        Assert.False(menu.moreGames.activeSelf);
         Assert.Contains("OpenURL https://sites.google.com/view/talvalor/privacy-policy", Game.Act("MainMenu_Controller.PrivacyPolicy"));
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.sniper", Game.Act("MainMenu_Controller.RateUs"));
     }
