@@ -109,10 +109,7 @@ public static class Player
     static GameObject Find(string name) =>
         Active().FirstOrDefault(g => g.name == name) ?? throw new InvalidOperationException("no active " + name + " on screen");
 
-    static IEnumerable<GameObject> Tree(GameObject go) =>
-        new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
-
-    public static IEnumerable<GameObject> Active() => Engine.Roots.ToList().SelectMany(Tree).Where(g => g.activeInHierarchy);
+    public static IEnumerable<GameObject> Active() => Engine.ActiveObjects();
 
     /// <summary>The log since it was last read, each line once with its count.</summary>
     public static string Log()

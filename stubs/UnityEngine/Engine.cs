@@ -32,8 +32,6 @@ namespace UnityEngine
             public float rate;
         }
 
-        public static IReadOnlyList<GameObject> Roots => roots;
-
         /// <summary>Runs frames for the given seconds of unscaled time.</summary>
         public static void Run(float seconds)
         {
@@ -103,7 +101,8 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
-        internal static IEnumerable<GameObject> ActiveObjects() =>
+        /// <summary>Every object active in the scene, parents before their children.</summary>
+        public static IEnumerable<GameObject> ActiveObjects() =>
             roots.ToList().SelectMany(Tree).Where(go => go.activeInHierarchy);
 
         internal static void Refresh(GameObject go)
