@@ -12,6 +12,10 @@ public class CheckDailyBonuns : MonoBehaviour {
 	void Start () {
 		// A gift is due when none was ever collected or a day has passed since the last one.
 		if (!PlayerPrefs.HasKey("LastGiftCollectedTime") || DateTime.Now >= new DateTime(long.Parse(PlayerPrefs.GetString("LastGiftCollectedTime"))).AddDays(1)) {
+			// The week done, the next due gift is day 1 again.
+			if (CurrentGiftStatus() == 7) {
+				PlayerPrefs.SetInt("CurrentGiftCollected", 0);
+			}
 			dailyBonusPanel.SetActive(true);
 			dailyBonusPanel.GetComponent<DailyBonusUiController>().ActiveRewardImage();
 		}
@@ -22,13 +26,13 @@ public class CheckDailyBonuns : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pays the amount into TotalCash and counts the day; after the seventh gift the count starts again
-	/// at day 1.
+	/// Pays the amount into TotalCash and counts the day; after the seventh gift the count stays 7, so
+	/// the panel shows the week collected, until Start finds the next gift due.
 	/// </summary>
 	public void RewardCollected(int amount) {
 		PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + amount);
 		Singleton<GameController>.Instance.MM_Controller.UpdateCash();
-		PlayerPrefs.SetInt("CurrentGiftCollected", (CurrentGiftStatus() + 1) % 7);
+		PlayerPrefs.SetInt("CurrentGiftCollected", CurrentGiftStatus() + 1);
 		PlayerPrefs.SetString("LastGiftCollectedTime", DateTime.Now.Ticks.ToString());
 	}
 }

@@ -168,6 +168,8 @@ public class MainMenu_Controller : MonoBehaviour
 				store.SetActive(false);
 				snipers3D.SetActive(false);
 				missions.SetActive(false);
+				levelSelection.SetActive(false);
+				WeaponSelection.fromMenu = false;
 
 				if (AdsManager.Instance)
 				{

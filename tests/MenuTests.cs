@@ -30,7 +30,9 @@ public class MenuTests
             ("MainMenu_Controller.ButtonPress Store", menu.store), ("MainMenu_Controller.ButtonPress Guns", menu.guns), ("MainMenu_Controller.BackPressed", menu.mainMenu),
             ("MainMenu_Controller.ButtonPress Mission", menu.missions), ("MainMenu_Controller.BackPressed", menu.mainMenu),
             ("MainMenu_Controller.ButtonPress Play", menu.missions), ("MainMenu_Controller.MissionSelectionPress 1", menu.levelSelection),
-            ("MainMenu_Controller.BackPressed", menu.missions), ("MainMenu_Controller.ButtonPress Home", menu.mainMenu),
+            ("MainMenu_Controller.BackPressed", menu.missions), ("MainMenu_Controller.MissionSelectionPress 1", menu.levelSelection), ("MainMenu_Controller.ButtonPress Home", menu.mainMenu),
+            ("MainMenu_Controller.ButtonPress Store", menu.store), ("MainMenu_Controller.ButtonPress Home", menu.mainMenu),
+            ("MainMenu_Controller.ButtonPress Play", menu.missions), ("MainMenu_Controller.BackPressed", menu.mainMenu),
             ("MainMenu_Controller.ButtonPress MoreGames", menu.moreGames),
             ("MainMenu_Controller.SettingsButton", menu.settings), ("MainMenu_Controller.BackPressed", menu.mainMenu),
             ("MainMenu_Controller.AchievementsButton", menu.achievements), ("MainMenu_Controller.BackPressed", menu.mainMenu),
@@ -42,7 +44,7 @@ public class MenuTests
             Game.Act(act);
             Assert.True(panel.activeInHierarchy, act);
         }
-        Assert.False(menu.exit.activeSelf || menu.settings.activeSelf || menu.achievements.activeSelf || menu.dailyBonus.activeSelf);
+        Assert.False(menu.exit.activeSelf || menu.settings.activeSelf || menu.achievements.activeSelf || menu.dailyBonus.activeSelf || menu.levelSelection.activeSelf || menu.store.activeSelf);
         Game.Act("MainMenu_Controller.SettingsButton");
         Assert.Contains("TopBar/ScreenName: MAIN MENU", Game.Act("MainMenu_Controller.SettingsBackBtn"));
         Assert.False(menu.settings.activeSelf);
@@ -197,7 +199,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void DueGiftIsTheNextDayAndTheCountStartsAgainAfterDaySeven()
+    public void DueGiftIsTheNextDayAndDayOneComesAgainADayAfterDaySeven()
     {
         Game.Start(() =>
         {
@@ -209,7 +211,18 @@ public class MenuTests
         Assert.Contains("[Collect: COLLECTED] (locked)", Game.Act("MainMenu_Controller.BackPressed", "MainMenu_Controller.DailyBonusButton"));
         Game.Act("DailyBonusUiController.RewardCollected_Day7");
         Assert.Equal(1000, PlayerPrefs.GetInt("TotalCash"));
-        Assert.Equal(0, PlayerPrefs.GetInt("CurrentGiftCollected"));
+        Assert.Equal(7, PlayerPrefs.GetInt("CurrentGiftCollected"));
+
+        Game.Start(folder: Game.dataFolder);
+        string screen = Game.Act("MainMenu_Controller.DailyBonusButton");
+        Assert.Contains("[Collect: COLLECTED] (locked)", screen);
+        Assert.DoesNotContain("[Collect: COLLECT]", screen);
+
+        Game.Start(() => PlayerPrefs.SetString("LastGiftCollectedTime", DateTime.Now.AddHours(-25).Ticks.ToString()), Game.dataFolder);
+        Assert.True(Game.Find<DailyBonusUiController>().RewardImages[0].activeSelf);
+        Game.Act("DailyBonusUiController.RewardCollected_Day1");
+        Assert.Equal(1100, PlayerPrefs.GetInt("TotalCash"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentGiftCollected"));
     }
 
     [Fact]
