@@ -285,7 +285,7 @@ public static class Scenes
         parachute.particles = Obj("LandingParticles", parachute.transform, false);
         parachute.collectParticles = Obj("CollectParticles", parachute.transform, false);
         Obj("Marker", parachute.transform, true, typeof(LookAtCamera));
-        Obj("Ground").tag = "Ground";
+        Obj("Ground", null, true, typeof(BoxCollider)).tag = "Ground";
         Obj("LevelFailedCollider", null, true, typeof(BoxCollider)).tag = "LevelFailedCollider";
         Obj("OffScreenIndicator", null, true, typeof(Greyman.OffScreenIndicator));
 
@@ -372,6 +372,7 @@ public static class Scenes
         ship.destination = destination;
         ship.audioSource = controller.AudioManager;
         ship.fireSound = controller.FireSound;
+        ship.fireDamage = 25f;
         return enemy;
     }
 }

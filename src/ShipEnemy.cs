@@ -3,7 +3,7 @@ using UnityEngine.AI;
 
 /// <summary>
 /// The enemy's answer to the player's shot: a Shooter turns on the player and fires back, any other
-/// type runs to its destination.
+/// type runs to its destination. A dead enemy does neither.
 /// </summary>
 public class ShipEnemy : MonoBehaviour
 {
@@ -12,16 +12,24 @@ public class ShipEnemy : MonoBehaviour
     public Transform destination;
     public AudioSource audioSource;
     public AudioClip fireSound;
+    public float fireDamage;
 
+    /// <summary>The shot at the player takes fireDamage from the player's hit points.</summary>
     public void doFire()
     {
-        transform.LookAt(GameObject.FindGameObjectWithTag("Player").transform);
+        if (GetComponent<EnemyController>().TotalHelath <= 0)
+            return;
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        transform.LookAt(player.transform);
         GetComponent<Animator>().SetBool("Fire", true);
         audioSource.PlayOneShot(fireSound);
+        player.GetComponent<FPSPlayer>().hitPoints -= fireDamage;
     }
 
     public void doRun()
     {
+        if (GetComponent<EnemyController>().TotalHelath <= 0)
+            return;
         GetComponent<Animator>().SetBool("Run", true);
         agent.SetDestination(destination.position);
         agent.speed = 2.5f;

@@ -63,7 +63,8 @@ public class GameplayTests
         Assert.Null(GameObject.Find("Civilian"));
         Assert.NotNull(GameObject.Find("DeadBody(Clone)"));
 
-        Game.Act("GameSceneController.ButtonPress Replay", "wait 1", "GameSceneController.ButtonPress ObjectiveDialogue", "wait 3", "contact Player LevelFailedCollider");
+        Assert.DoesNotContain("Exception", Game.Act("GameSceneController.ButtonPress Replay", "wait 1", "GameSceneController.ButtonPress ObjectiveDialogue", "wait 3", "contact Player Ground"));
+        Game.Act("contact Player LevelFailedCollider");
         Assert.Contains("LevelFailed/Hint: Hint: take the shooter first", Game.Screen);
     }
 
@@ -166,6 +167,12 @@ public class GameplayTests
         Assert.Equal(2.5f, Enemy(1).GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
         Animator hostage = Game.Parts.levelControl.roumer[0].GetComponent<Animator>();
         Assert.True(hostage.GetBool("isRun") && !hostage.GetBool("isHostage"));
+        Assert.Equal(75f, Object.FindObjectOfType<FPSPlayer>().hitPoints);
+
+        Game.Act("Enemy1:EnemyController.getDamage 100", "Enemy2:EnemyController.getDamage 100");
+        Assert.DoesNotContain("Sound EnemyFire", Game.Act("LevelContol.FireAlertRun 0", "wait 0.1"));
+        Assert.Equal(75f, Object.FindObjectOfType<FPSPlayer>().hitPoints);
+        Assert.Equal(0f, Enemy(1).GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
     }
 
     [Fact]
@@ -174,12 +181,8 @@ public class GameplayTests
         Game.Start();
         Game.Play(0, 0);
         var player = Object.FindObjectOfType<FPSPlayer>();
-        (float hitPoints, string colour)[] bands = { (80f, "green"), (60f, "green"), (30f, "yellow"), (20f, "red") };
-        foreach (var (hitPoints, colour) in bands)
-        {
-            player.hitPoints = hitPoints;
-            Assert.Contains("UIHud/Health: Health " + hitPoints + " (" + colour + ")", Game.Act("wait 1"));
-        }
+        foreach (string band in new[] { "75 (green)", "50 (green)", "25 (yellow)", "0 (red)" })
+            Assert.Contains("UIHud/Health: Health " + band, Game.Act("LevelContol.FireAlertRun 0", "wait 1"));
         Assert.DoesNotContain("HealthPopup", Game.Screen);
 
         Game.Act("contact HealthParachute Ground");
@@ -193,7 +196,7 @@ public class GameplayTests
         Game.Start();
         Game.Play(0, 0);
         AdsManager.Instance.rewardedVideoReady = true;
-        Object.FindObjectOfType<FPSPlayer>().hitPoints = 10f;
+        Object.FindObjectOfType<FPSPlayer>().hitPoints = 20f;
         Assert.Contains("HealthPopup/Message", Game.Act("wait 1"));
         Assert.Equal(0f, Time.timeScale);
         string screen = Game.Act("HealthRewardHandler.WatchAdForHealth");
