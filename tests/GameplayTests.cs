@@ -111,6 +111,7 @@ public class GameplayTests
         Assert.Equal(500, PlayerPrefs.GetInt("TotalCash"));
         AdsManager.Instance.rewardedVideoReady = false;
         Assert.Contains("AdNotAvailable/Message: No video available", Game.Act("GameSceneController.DoubleReward"));
+        Game.Act("AdsManager.ShowRewardedVideo Cash 100", "wait 0.1");
         Assert.Equal(500, PlayerPrefs.GetInt("TotalCash"));
     }
 

@@ -27,7 +27,8 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     public void SetEventLog(string eventName) => print("Event " + eventName);
     public bool HasRewardedVideo() => rewardedVideoReady;
 
-    /// <summary>The result comes on a later frame, whatever the time scale.</summary>
+    /// <summary>The result comes on a later frame, whatever the time scale: Completed only when a video
+    /// is ready, else Failed.</summary>
     public void ShowRewardedVideo(RewardType rewardType, int valueOfReward)
     {
         print("Rewarded video " + rewardType);
@@ -37,7 +38,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     IEnumerator RewardLater(RewardType rewardType, int valueOfReward)
     {
         yield return null;
-        OnRewardedVideoCallBack?.Invoke(RewardVideoResults.Completed, rewardType, valueOfReward);
+        OnRewardedVideoCallBack?.Invoke(rewardedVideoReady ? RewardVideoResults.Completed : RewardVideoResults.Failed, rewardType, valueOfReward);
     }
 
     public void PurchaseProduct(string productID)
