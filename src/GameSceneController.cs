@@ -249,15 +249,15 @@ public class GameSceneController : MonoBehaviour
         {
             if (AdsManager.Instance.HasRewardedVideo())
             {
+                // Subscribed just before showing, and the handler removes itself, so each video
+                // pays at most once.
+                AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
                 AdsManager.Instance.ShowRewardedVideo(RewardType.Cash, 2);
             }
             else
             {
                 adNotAvailable.SetActive(true);
             }
-            // The handler is added after the show call and removes itself when called, so each
-            // press subscribes once more.
-            AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
         }
 
 

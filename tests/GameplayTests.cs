@@ -113,6 +113,10 @@ public class GameplayTests
         Assert.Contains("AdNotAvailable/Message: No video available", Game.Act("GameSceneController.DoubleReward"));
         Game.Act("AdsManager.ShowRewardedVideo Cash 100", "wait 0.1");
         Assert.Equal(500, PlayerPrefs.GetInt("TotalCash"));
+        Game.Act("GameSceneController.DoubleReward");
+        AdsManager.Instance.rewardedVideoReady = true;
+        Game.Act("GameSceneController.DoubleReward");
+        Assert.Equal(600, PlayerPrefs.GetInt("TotalCash"));
     }
 
     [Fact]
