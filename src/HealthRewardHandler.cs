@@ -68,6 +68,7 @@ public class HealthRewardHandler : MonoBehaviour
     public void ClosePopup()
     {
         healthPopup.SetActive(false);
+        Time.timeScale = 1f;
     }
 
     private void Instance_OnRewardedVideoCallBack1(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)

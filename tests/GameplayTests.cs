@@ -208,6 +208,10 @@ public class GameplayTests
         Assert.Contains("Health 100 (green)", screen);
         Assert.DoesNotContain("HealthPopup", screen);
         Assert.Equal(1f, Time.timeScale);
+        Object.FindObjectOfType<FPSPlayer>().hitPoints = 20f;
+        Assert.Contains("HealthPopup/Message", Game.Act("wait 1"));
+        Assert.DoesNotContain("HealthPopup", Game.Act("HealthRewardHandler.ClosePopup"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
