@@ -142,9 +142,9 @@ public class LevelManager : MonoBehaviour
 
         if (lerpCheck)
         {
-            // Dividing by distance gives a steady speed of about 15 units per second instead of
-            // slowing on approach; at zero distance the factor is not a number.
-            objectiveCamera.position = Vector3.Lerp(objectiveCamera.position, playerPositionMain.position, 15 * Time.deltaTime / Vector3.Distance(objectiveCamera.position, playerPositionMain.position));
+            // A steady speed of 15 units per second instead of slowing on approach, stopping on the
+            // player.
+            objectiveCamera.position = Vector3.MoveTowards(objectiveCamera.position, playerPositionMain.position, 15 * Time.deltaTime);
         }
        
 
