@@ -72,9 +72,9 @@ public class EnemyController : MonoBehaviour
     {
         Debug.Log(TotalHelath + "HealthRemaing");
 
-        // remainingDistance stays near zero until a path is set, so the walk flag can drop on
-        // early frames.
-        if (agent.remainingDistance <= 0.1f)
+        // remainingDistance stays near zero until a path is set, so it is read only once none is
+        // pending.
+        if (!agent.pathPending && agent.remainingDistance <= 0.1f)
         {
 
             Anim.SetBool("Walk", false);

@@ -134,6 +134,8 @@ namespace UnityEngine.AI
         public bool isStopped;
         public Vector3 destination { get; private set; }
         public bool hasPath { get; private set; }
+        /// <summary>SetDestination makes the path at once, so none is ever pending.</summary>
+        public bool pathPending => false;
 
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0f;
 
