@@ -39,7 +39,7 @@ public class ReadXMLData : MonoBehaviour
         yield return www;
         seconds += 15;
 
-        while (!www.isDone)
+        while (!string.IsNullOrEmpty(www.error))
         {
             yield return new WaitForSeconds(seconds);
 
@@ -86,6 +86,7 @@ public class ReadXMLData : MonoBehaviour
         else
         {
             Debug.Log("Icon Download succes");
+            Destroy(iconTexture);
             iconTexture = new Texture2D(1, 1);
             iconTexture.LoadImage(iconURL.bytes);
             iconTexture.Apply();

@@ -284,7 +284,7 @@ public class MenuTests
         Assert.Contains("OpenURL market://details?id=com.example.latestgame", Game.Act("press LatestGame"));
 
         Game.Start(() => Scenes.latestGameUrl = "Data/Missing.xml");
-        Assert.Contains("Unable to Load XML Data", Debug.lines);
+        Assert.Contains("Unable to Load XML Data", Game.Act("wait 150"));
         Assert.DoesNotContain("LatestGame", Game.Screen);
     }
 }

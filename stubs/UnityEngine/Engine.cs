@@ -192,6 +192,11 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (!obj) return;
+            if (!(obj is GameObject || obj is Component))
+            {
+                obj.destroyed = true;
+                return;
+            }
             if (obj is Component c && !(c is Transform))
             {
                 c.gameObject.components.Remove(c);
