@@ -142,8 +142,7 @@ public class LevelManager : MonoBehaviour
 
         if (lerpCheck)
         {
-            // A steady speed of 15 units per second instead of slowing on approach, stopping on the
-            // player.
+            // A steady 15 units per second, stopping on the player.
             objectiveCamera.position = Vector3.MoveTowards(objectiveCamera.position, playerPositionMain.position, 15 * Time.deltaTime);
         }
        
