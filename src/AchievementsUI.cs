@@ -55,7 +55,7 @@ public class AchievementsUI : MonoBehaviour
     {
         // For example, 3 collected of 12 gives a quarter fill and "03 / 12". With zero items this
         // divides 0 by 0.
-        filler.fillAmount = (float)no / (float)max;
+        filler.fillAmount = (float)no / max;
         ratioText.text = no.ToString("00") + " / " + max.ToString("00");
     }
 

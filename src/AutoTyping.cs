@@ -59,7 +59,7 @@ public class AutoTyping : MonoBehaviour
         // The one second wait lets LevelManager assign MyString before the first character is
         // read.
         yield return new WaitForSeconds(1.0f);
-        text.text = string.Empty.ToString();
+        text.text = string.Empty;
 
 
 

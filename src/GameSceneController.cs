@@ -422,7 +422,7 @@ public class GameSceneController : MonoBehaviour
         yield return new WaitForSeconds(2.7f);
         UIHud.SetActive(true);
         Singleton<GameController>.Instance.L_Manager.lerpCheck = false;
-        GameObject llf = Instantiate(levelLoadFadeObj) as GameObject;
+        GameObject llf = Instantiate(levelLoadFadeObj);
         llf.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 2f, true);
 
 
@@ -493,7 +493,7 @@ public class GameSceneController : MonoBehaviour
         // The label shows the zoom rounded to a whole number with a fixed two-zero suffix, e.g.
         // 3.6 shows as X 4.00.
         temp = Mathf.Round(temp);
-        SliderText.text = "X " + temp +  (".00").ToString();
+        SliderText.text = "X " + temp + ".00";
         
 
 

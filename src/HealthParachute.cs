@@ -37,7 +37,7 @@ public class healthParachute : MonoBehaviour {
             GetComponent<MeshRenderer>().enabled = false;
 
 
-            (GetComponent("AudioSource") as AudioSource).Play();
+            GetComponent<AudioSource>().Play();
 
             // Health is set to 100, not added to.
             fpsPlayer.hitPoints = 100;

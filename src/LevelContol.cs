@@ -88,7 +88,7 @@ public class LevelContol : MonoBehaviour
             }
             else
             {
-                timerText.text = "00 : 00".ToString();
+                timerText.text = "00 : 00";
             }
             yield return new WaitForSeconds(1f);
 

@@ -107,7 +107,7 @@ public class WeaponSelection : MonoBehaviour
 
         if (AdsManager.Instance)
         {
-            AdsManager.Instance.OnItemPurchased += new AdsManager.OnInappItemPurchase(Instance_OnItemPurchased);
+            AdsManager.Instance.OnItemPurchased += Instance_OnItemPurchased;
 
             AdsManager.Instance.PurchaseProduct("gun_" + currentGun);
         }
@@ -134,7 +134,7 @@ public class WeaponSelection : MonoBehaviour
         }
         DisplayGun();
 
-        AdsManager.Instance.OnItemPurchased -= new AdsManager.OnInappItemPurchase(Instance_OnItemPurchased);
+        AdsManager.Instance.OnItemPurchased -= Instance_OnItemPurchased;
     }
 
     public void SelectButton()
