@@ -39,16 +39,16 @@ public class AchievementItem : MonoBehaviour
 
             // This writes into the shared ItemData, so the completion flag follows current and max
             // on every refresh.
-            _data.values.isCompleted = _data.values.current >= _data.max ? true : false;
+            _data.values.isCompleted = _data.values.current >= _data.max;
 
             // Claimable shows the button, claimed shows the marker, and an unfinished item shows
             // progress.
             if(rewardButton)
-                rewardButton.SetActive(_data.values.isCompleted && !_data.values.isRewadCollect ? true : false);
+                rewardButton.SetActive(_data.values.isCompleted && !_data.values.isRewadCollect);
             if(collectedObject)
-                collectedObject.SetActive(_data.values.isCompleted && _data.values.isRewadCollect ? true : false);
+                collectedObject.SetActive(_data.values.isCompleted && _data.values.isRewadCollect);
             if(progressObject)
-                progressObject.SetActive(!_data.values.isCompleted ? true : false );
+                progressObject.SetActive(!_data.values.isCompleted);
         }
     }
 

@@ -175,16 +175,16 @@ public class AchievementsManager : MonoBehaviour
         // Keys are built from the type name, for example "AchHeadShotsValue". Items that share a
         // type share keys.
         PlayerPrefs.SetInt("Ach" + _item.type.ToString() + "Value", _item.values.current);
-        PlayerPrefs.SetInt("Ach" + _item.type.ToString() + "Completed", _item.values.isCompleted == true ? 1 : 0);
-        PlayerPrefs.SetInt("Ach" + _item.type.ToString() + "Collected", _item.values.isRewadCollect == true ? 1 : 0);
+        PlayerPrefs.SetInt("Ach" + _item.type.ToString() + "Completed", _item.values.isCompleted ? 1 : 0);
+        PlayerPrefs.SetInt("Ach" + _item.type.ToString() + "Collected", _item.values.isRewadCollect ? 1 : 0);
     }
 
     public ItemValue PlayerPrefGetValue(ItemData _item)
     {
         ItemValue temp = new ItemValue();
         temp.current = PlayerPrefs.GetInt("Ach" + _item.type.ToString() + "Value", 0);
-        temp.isCompleted = PlayerPrefs.GetInt("Ach" + _item.type.ToString() + "Completed", 0) == 0 ? false : true;
-        temp.isRewadCollect = PlayerPrefs.GetInt("Ach" + _item.type.ToString() + "Collected", 0) == 0 ? false : true;
+        temp.isCompleted = PlayerPrefs.GetInt("Ach" + _item.type.ToString() + "Completed", 0) != 0;
+        temp.isRewadCollect = PlayerPrefs.GetInt("Ach" + _item.type.ToString() + "Collected", 0) != 0;
         return temp;
     }
 

@@ -68,6 +68,6 @@ public class AchievementsUI : MonoBehaviour
         }
         counterText.text = no.ToString("00");
         // The badge hides when nothing awaits collection.
-        completedCounter.SetActive(no > 0 ? true : false);
+        completedCounter.SetActive(no > 0);
     }
 }

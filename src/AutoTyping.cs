@@ -68,12 +68,12 @@ public class AutoTyping : MonoBehaviour
         foreach (char letter in MyString.ToCharArray())
         {
             text.text += letter;
-            if (SoundControl.isSoundOn() && mainmenuSound == true)
+            if (SoundControl.isSoundOn() && mainmenuSound)
             {
                 Singleton<GameController>.Instance.soundControl.mainMenuSoundManager.PlayOneShot(Singleton<GameController>.Instance.soundControl.typingSound);
 
             }
-            if (SoundControl.isSoundOn() && gameplaySound == true)
+            if (SoundControl.isSoundOn() && gameplaySound)
             {
                 Singleton<GameController>.Instance.GS_Controller.gamePlaySounds.PlayOneShot(Singleton<GameController>.Instance.GS_Controller.typingSound);
             }
