@@ -66,8 +66,7 @@ public class LevelSelection : MonoBehaviour
 
     public static int GetTotalUnlockLevels()
     {
-        int levels = PlayerPrefs.GetInt("MissionMode_" + Constants.SelectedMissionMode);
-        return levels;
+        return PlayerPrefs.GetInt("MissionMode_" + Constants.SelectedMissionMode);
     }
 
     public static void SetTotalUnlockLevels()
