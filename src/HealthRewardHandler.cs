@@ -58,7 +58,7 @@ public class HealthRewardHandler : MonoBehaviour
         {
             // Subscribed just before showing, and the handler removes itself, so each ad grants at
             // most once.
-            AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack1;
+            AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.ShowRewardedVideo(RewardType.Health,100);
         }
         // The popup closes even when no ad could be shown.
@@ -71,7 +71,7 @@ public class HealthRewardHandler : MonoBehaviour
         Time.timeScale = 1f;
     }
 
-    private void Instance_OnRewardedVideoCallBack1(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
+    private void Instance_OnRewardedVideoCallBack(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
     {
         if(_result == RewardVideoResults.Completed && _rewardType== RewardType.Health)
         {
@@ -82,6 +82,6 @@ public class HealthRewardHandler : MonoBehaviour
         }
         // Time resumes whatever the ad result was.
         Time.timeScale = 1f;
-        AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack1;
+        AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
     }
 }
